@@ -334,8 +334,8 @@ namespace ClientInspector
                         }
                     }
 
-                    // Keeps the path of the last listed library whose type is Token.
-                    if (pkcs11.Name == PKCSType.Token)
+                    // Keeps the path of the last listed library whose type is eToken5200.
+                    if (pkcs11.Name == PKCSType.eToken5200)
                     {
                         this.eTokenPath = pkcs11.FilePath;
                     }
@@ -489,12 +489,12 @@ namespace ClientInspector
 
         private void btnInit_Click(object sender, EventArgs e)
         {
-            // Types other than ICCard and Token do nothing.
+            // Types other than IC_Card and eToken5200 do nothing.
             switch (_opendSlot.Type)
             {
-                case PKCSType.ICCard: initICCard(); break;
+                case PKCSType.IC_Card: initICCard(); break;
 
-                case PKCSType.Token: initeToken(); break;
+                case PKCSType.eToken5200: initeToken(); break;
             }
         }
 
