@@ -404,6 +404,7 @@ namespace ClientInspector
             // timer3
             // 
             this.timer3.Interval = 2000;
+            this.timer3.Tick += new System.EventHandler(this.timer3_Tick);
             // 
             // TokenView
             // 

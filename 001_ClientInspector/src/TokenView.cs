@@ -17,8 +17,8 @@ namespace ClientInspector
     {
         /// <summary>
         /// Written by the background worker and read on the UI thread only after
-        /// RunWorkerCompleted. Timer ticks index it as [0], [1] and [2], so they rely on the order
-        /// returned by GetPKCSList.
+        /// RunWorkerCompleted. Timer ticks index it as [0] and [1] (TW) or [0] (CN), so they rely on
+        /// the order returned by GetPKCSList.
         /// </summary>
         PKCS11[] _pkcs11s;
         TreeNode _card;
@@ -497,9 +497,12 @@ namespace ClientInspector
                     node.Nodes.Add("public" + i, string.Format("Public Key (RSA {0} bit)", data[i, 2]), 5, 5);
                     node.Nodes.Add("private" + i, string.Format("Private Key (RSA {0} bit)", data[i, 1]), 5, 5);
 
-                    X509Certificate x509 = new X509Certificate(cert);
-                    string date = x509.GetExpirationDateString();
-                    node.Nodes.Add("name" + i, string.Format("{0} {1}", Properties.Resources.Msg_NotAfter, date), 4, 4);
+                    if (cert != null && cert.Length > 0)
+                    {
+                        X509Certificate x509 = new X509Certificate(cert);
+                        string date = x509.GetExpirationDateString();
+                        node.Nodes.Add("name" + i, string.Format("{0} {1}", Properties.Resources.Msg_NotAfter, date), 4, 4);
+                    }
                 }
             }
             treeCert.ExpandAll();
@@ -667,15 +670,15 @@ namespace ClientInspector
         }
 
         /// <summary>
-        /// Same removal check for the driver at position 2. It uses token index 1, the same choice
-        /// connect makes for this driver.
+        /// Same removal check for the LANSAZO_USBKEY driver, the only entry of the CN list at
+        /// position 0. It uses token index 1, the same choice connect makes for this driver.
         /// </summary>
         private void timer3_Tick(object sender, EventArgs e)
         {
             timer3.Stop();
             
             // 判斷Token是否插入
-            PKCS11 p11 = _pkcs11s[2];
+            PKCS11 p11 = _pkcs11s[0];
             try
             {
                 if (p11.TokenList != null && p11.TokenList.Count > 0)
@@ -690,11 +693,11 @@ namespace ClientInspector
                         ret = _atlNew.OpenSession(token.ID, flags);
                         if (ret == 0)
                         {
-                            timer2.Start();
+                            timer3.Start();
                         }
                         else
                         {
-                            timer2.Enabled = false;
+                            timer3.Enabled = false;
                             startScan();
                             this.btnOK.Enabled = false;
                             this.txtOldPIN.Enabled = false;
