@@ -9,12 +9,13 @@ using Xunit;
 namespace ClientInspector.Tests
 {
     /// <summary>
-    /// The token stand-in laid out by stubs/token/layout.sh in a temporary folder; Use points this
-    /// process (system folder, SoftHSM and the registered eToken driver) at one of them.
+    /// The token stand-in laid out by stubs/token/layout.sh in a temporary folder (emptied by each
+    /// run); Use points this process (system folder, SoftHSM and the registered eToken driver) at
+    /// one of them.
     /// </summary>
     public static class Layout
     {
-        public static readonly string Root = Path.Combine(Path.GetTempPath(), "ci-tests-" + Process.GetCurrentProcess().Id);
+        public static readonly string Root = Path.Combine(Path.GetTempPath(), "clientinspector-tests");
         public static readonly string TW;
         public static readonly string CN;
         static int count;
@@ -22,7 +23,10 @@ namespace ClientInspector.Tests
         static Layout()
         {
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
-            AppDomain.CurrentDomain.DomainUnload += (s, e) => Directory.Delete(Root, true);
+            if (Directory.Exists(Root))
+            {
+                Directory.Delete(Root, true);
+            }
             TW = Make("TW");
             CN = Make("CN");
         }

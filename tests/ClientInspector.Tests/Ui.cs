@@ -25,7 +25,8 @@ namespace ClientInspector.Tests
         public DialogResult Answer = DialogResult.OK;
         public Action<Form> OnDialog = dialog => dialog.DialogResult = DialogResult.Cancel;
         public MainForm Window;
-        readonly HashSet<Form> answered = new HashSet<Form>();
+        readonly Dictionary<Form, DateTime> answered = new Dictionary<Form, DateTime>();
+        readonly HashSet<Form> busy = new HashSet<Form>();
 
         public TokenView Token { get { return (TokenView)Window.Controls[0].Controls[0].Controls[0]; } }
         public ManageView Manage { get { return (ManageView)Window.Controls[0].Controls[1].Controls[0]; } }
@@ -106,38 +107,70 @@ namespace ClientInspector.Tests
                     done.Set();
                 }
             });
-            done.WaitOne();
+            if (!done.WaitOne(TimeSpan.FromMinutes(2)))
+            {
+                throw new TimeoutException("the window did not finish the test");
+            }
             if (failure != null)
             {
                 ExceptionDispatchInfo.Capture(failure).Throw();
             }
         }
 
+        /// <summary>
+        /// Answers each open modal dialog; one still open a second after its answer, with nothing
+        /// opened over it, is answered again.
+        /// </summary>
         void AnswerDialogs()
         {
-            answered.RemoveWhere(f => !f.Visible);
-            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !answered.Contains(f)).ToList())
+            foreach (Form closed in answered.Keys.Where(f => !f.Visible).ToList())
             {
-                answered.Add(dialog);
-                if (dialog is LoginDialog)
+                answered.Remove(closed);
+            }
+            List<Form> open = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList();
+            Form dialog = open.LastOrDefault();
+            if (dialog == null || busy.Contains(dialog) || (answered.ContainsKey(dialog) && DateTime.Now - answered[dialog] < TimeSpan.FromSeconds(1)))
+            {
+                return;
+            }
+            bool again = answered.ContainsKey(dialog);
+            answered[dialog] = DateTime.Now;
+            if (dialog is LoginDialog)
+            {
+                if (!again && Pins.Count == 0)
                 {
-                    if (Pins.Count == 0)
-                    {
-                        dialog.DialogResult = DialogResult.Cancel;
-                        continue;
-                    }
-                    Control<TextBox>(dialog, "txtPIN").Text = Pins.Dequeue();
-                    Control<Button>(dialog, "btnOK").PerformClick();
+                    dialog.DialogResult = DialogResult.Cancel;
+                    return;
                 }
-                else if (dialog.GetType().Name == "MessageBoxForm")
+                if (!again)
+                {
+                    Control<TextBox>(dialog, "txtPIN").Text = Pins.Dequeue();
+                }
+                Control<Button>(dialog, "btnOK").PerformClick();
+            }
+            else if (dialog.GetType().Name == "MessageBoxForm")
+            {
+                if (!again)
                 {
                     Messages.Add((string)dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog));
-                    dialog.DialogResult = Answer;
                 }
-                else
+                dialog.DialogResult = Answer;
+            }
+            else
+            {
+                // Posted, so that a message box it opens is answered by a later tick.
+                busy.Add(dialog);
+                dialog.BeginInvoke((Action)(() =>
                 {
-                    OnDialog(dialog);
-                }
+                    try
+                    {
+                        OnDialog(dialog);
+                    }
+                    finally
+                    {
+                        busy.Remove(dialog);
+                    }
+                }));
             }
         }
 
