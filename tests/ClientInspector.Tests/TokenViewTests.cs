@@ -164,37 +164,34 @@ namespace ClientInspector.Tests
             });
         }
 
+        /// <summary>
+        /// Connects the first row, lets its watcher tick while the token opens, then makes the
+        /// token look removed: the watcher stops and the drivers are scanned again.
+        /// </summary>
+        static void WatchThenRescan(Ui ui, string watcher, int rows, int token)
+        {
+            Connect(ui, rows);
+            System.Windows.Forms.Timer timer = Ui.Control<System.Windows.Forms.Timer>(ui.Token, watcher);
+            ui.Pump(4500);
+            Assert.True(timer.Enabled);
+            Assert.False(Ui.Control<System.Windows.Forms.Timer>(ui.Token, "timer2").Enabled);
+            Assert.Empty(ui.Messages);
+
+            RemoveToken(ui, token);
+            ui.Until(() => !timer.Enabled && !Ui.Control<TextBox>(ui.Token, "txtOldPIN").Enabled
+                && !Ui.Control<TextBox>(ui.Token, "txtNewPIN").Enabled && Grid(ui).Rows.Count == rows, "rescan");
+        }
+
         [Fact]
         public void RemovalWatcherRescansWhenTheTokenNoLongerOpens()
         {
-            Ui.Run(Layout.TW, "TW", ui =>
-            {
-                Connect(ui, 2);
-                System.Windows.Forms.Timer timer1 = Ui.Control<System.Windows.Forms.Timer>(ui.Token, "timer1");
-                ui.Pump(2500);
-                Assert.True(timer1.Enabled);
-                Assert.Empty(ui.Messages);
-
-                RemoveToken(ui, 0);
-                ui.Until(() => !timer1.Enabled && !Ui.Control<TextBox>(ui.Token, "txtOldPIN").Enabled && Grid(ui).Rows.Count == 2, "rescan");
-            });
+            Ui.Run(Layout.TW, "TW", ui => WatchThenRescan(ui, "timer1", 2, 0));
         }
 
         [Fact]
         public void CnRemovalWatcherTicksThenRescansWhenTheTokenNoLongerOpens()
         {
-            Ui.Run(Layout.CN, "CN", ui =>
-            {
-                Connect(ui, 1);
-                System.Windows.Forms.Timer timer3 = Ui.Control<System.Windows.Forms.Timer>(ui.Token, "timer3");
-                ui.Pump(4500);
-                Assert.True(timer3.Enabled);
-                Assert.False(Ui.Control<System.Windows.Forms.Timer>(ui.Token, "timer2").Enabled);
-                Assert.Empty(ui.Messages);
-
-                RemoveToken(ui, 1);
-                ui.Until(() => !timer3.Enabled && !Ui.Control<TextBox>(ui.Token, "txtNewPIN").Enabled && Grid(ui).Rows.Count == 1, "rescan");
-            });
+            Ui.Run(Layout.CN, "CN", ui => WatchThenRescan(ui, "timer3", 1, 1));
         }
 
         [Fact]
