@@ -36,8 +36,8 @@ namespace ClientInspector
 
         TreeNode _card;
         /// <summary>
-        /// Owns the loaded PKCS#11 library while a token is open. It is null otherwise and freed on
-        /// disconnect or handle destruction.
+        /// Owns the loaded PKCS#11 library while a token is open. It is freed on disconnect, on the
+        /// next connect or on handle destruction.
         /// </summary>
         AX2P11 _atl;
         /// <summary>
@@ -85,6 +85,11 @@ namespace ClientInspector
             string reader = cboReader.SelectedItem.ToString();
             _opendSlot = _readers[reader];
 
+            // A library left loaded by a cancelled or failed connect is freed before it is replaced.
+            if (_atl != null)
+            {
+                _atl.FreePKCS11();
+            }
             _atl = new AX2P11Class();
             int ret = _atl.InitPKCS11(_opendSlot.PKCS11);
             if (ret == 0)
@@ -283,13 +288,13 @@ namespace ClientInspector
         }
 
         /// <summary>
-        /// Runs on the UI thread. Selects the first reader when any exist; otherwise Connect stays
-        /// disabled.
+        /// Runs on the UI thread. Selects the first reader when any exist; otherwise, or when the
+        /// scan failed, Connect stays disabled.
         /// </summary>
         void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             cboReader.Items.Clear();
-            if (_readers.Count > 0)
+            if (e.Error == null && _readers.Count > 0)
             {
                 foreach (string item in _readers.Keys)
                 {
@@ -427,9 +432,13 @@ namespace ClientInspector
 
         private void btnReader_Click(object sender, EventArgs e)
         {
+            // A scan that is still running is left to fill the list, since RunWorkerAsync would
+            // throw InvalidOperationException.
+            if (bw.IsBusy)
+            {
+                return;
+            }
             Application.UseWaitCursor = true;
-            // Calling RunWorkerAsync while the worker is still busy throws
-            // InvalidOperationException.
             bw.RunWorkerAsync();
         }
 

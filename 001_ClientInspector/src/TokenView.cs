@@ -81,6 +81,7 @@ namespace ClientInspector
                     HttpWebRequest HttpWReq = (HttpWebRequest)WebRequest.Create(url);
                     HttpWReq.Timeout = 5000;
                     HttpWebResponse HttpWResp = (HttpWebResponse)HttpWReq.GetResponse();
+                    HttpWResp.Close();
                     realURL = url;
                 }
                 catch (WebException ex)
@@ -151,6 +152,7 @@ namespace ClientInspector
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(realURL);
                     request.Timeout = 5000;
                     HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                    response.Close();
                     webBrowserError(true);
 
                 }
@@ -252,11 +254,13 @@ namespace ClientInspector
             _pkcs11s = Utility.GetPKCSList(ConfigurationManager.AppSettings["Country"].ToLower());
         }
         /// <summary>
-        /// RunWorkerAsync throws if a scan is still running, so this must not be re-entered before
-        /// completion. Clearing _current lets the same row reconnect after the rescan.
+        /// A scan that is still running is left to fill the list, since RunWorkerAsync would throw.
+        /// Clearing _current lets the same row reconnect after the rescan.
         /// </summary>
         private void startScan()
         {
+            if (bw.IsBusy)
+                return;
             _current = "";
 
             dgList.Rows.Clear();
@@ -601,6 +605,7 @@ namespace ClientInspector
                         Token token = p11.TokenList[0];
                         int flags = (int)(CKC_Flags.CRYPTOKI_F_RW_SESSION | CKC_Flags.CRYPTOKI_F_SERIAL_SESSION);
                         ret = _atlNew.OpenSession(token.ID, flags);
+                        _atlNew.FreePKCS11();
                         if (ret == 0)
                         {
                             timer1.Start();
@@ -646,6 +651,7 @@ namespace ClientInspector
                         Token token = p11.TokenList[0];
                         int flags = (int)(CKC_Flags.CRYPTOKI_F_RW_SESSION | CKC_Flags.CRYPTOKI_F_SERIAL_SESSION);
                         ret = _atlNew.OpenSession(token.ID, flags);
+                        _atlNew.FreePKCS11();
                         if (ret == 0)
                         {
                             timer2.Start();
@@ -671,7 +677,8 @@ namespace ClientInspector
 
         /// <summary>
         /// Same removal check for the LANSAZO_USBKEY driver, the only entry of the CN list at
-        /// position 0. It uses token index 1, the same choice connect makes for this driver.
+        /// position 0. It uses token index 1 when there is more than one, the same choice connect
+        /// makes for this driver.
         /// </summary>
         private void timer3_Tick(object sender, EventArgs e)
         {
@@ -688,9 +695,10 @@ namespace ClientInspector
                     int ret = _atlNew.InitPKCS11(p11.FilePath);
                     if (ret == 0)
                     {
-                        Token token = p11.TokenList[1];
+                        Token token = p11.TokenList.Count > 1 ? p11.TokenList[1] : p11.TokenList[0];
                         int flags = (int)(CKC_Flags.CRYPTOKI_F_RW_SESSION | CKC_Flags.CRYPTOKI_F_SERIAL_SESSION);
                         ret = _atlNew.OpenSession(token.ID, flags);
+                        _atlNew.FreePKCS11();
                         if (ret == 0)
                         {
                             timer3.Start();

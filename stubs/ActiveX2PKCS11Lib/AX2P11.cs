@@ -85,6 +85,12 @@ namespace ActiveX2PKCS11Lib
             {
                 lock (Libraries)
                 {
+                    // The object's own session is closed (one already closed by InitToken's
+                    // CloseAllSessions is let go); the others on the token stay open.
+                    if (_session != null)
+                    {
+                        Call(_session.CloseSession);
+                    }
                     Loaded loaded;
                     if (_path != null && Libraries.TryGetValue(_path, out loaded) && --loaded.Users == 0)
                     {

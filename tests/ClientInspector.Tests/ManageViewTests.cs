@@ -64,6 +64,7 @@ namespace ClientInspector.Tests
 
                 Layout.Use(Path.Combine(Layout.Root, "empty"));
                 Click(ui, "btnReader");
+                Click(ui, "btnReader");
                 ui.Until(() => readers.Items.Count == 0, "no readers");
                 Assert.False(Get<Button>(ui, "btnConnect").Enabled);
             });

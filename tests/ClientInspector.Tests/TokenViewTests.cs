@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ClientInspector.Common;
@@ -66,6 +68,13 @@ namespace ClientInspector.Tests
                 Assert.Equal("SoftHSM project", Cell(ui, 0, "colManufacturerID"));
                 // SoftHSM's blank token is the second one each driver shows.
                 Assert.Equal(new[] { "eToken5200偵測到二個以上載具，請移除。", "iKey2032偵測到二個以上載具，請移除。" }, ui.Messages);
+
+                // A second click while the scan runs leaves that scan to fill the list.
+                Button scan = Ui.Control<Button>(ui.Token, "btnScan");
+                scan.PerformClick();
+                scan.PerformClick();
+                Scanned(ui, 2);
+                Assert.Equal(4, ui.Messages.Count);
             });
         }
 
@@ -172,10 +181,16 @@ namespace ClientInspector.Tests
         {
             Connect(ui, rows);
             System.Windows.Forms.Timer timer = Ui.Control<System.Windows.Forms.Timer>(ui.Token, watcher);
+            // The stand-in counts who holds the driver loaded: the ticks must free what they open.
+            IDictionary drivers = (IDictionary)typeof(ActiveX2PKCS11Lib.AX2P11Class).GetField("Libraries", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object driver = drivers[Ui.Control<PKCS11[]>(ui.Token, "_pkcs11s")[0].FilePath];
+            FieldInfo users = driver.GetType().GetField("Users");
+            object held = users.GetValue(driver);
             ui.Pump(4500);
             Assert.True(timer.Enabled);
             Assert.False(Ui.Control<System.Windows.Forms.Timer>(ui.Token, "timer2").Enabled);
             Assert.Empty(ui.Messages);
+            Assert.Equal(held, users.GetValue(driver));
 
             RemoveToken(ui, token);
             ui.Until(() => !timer.Enabled && !Ui.Control<TextBox>(ui.Token, "txtOldPIN").Enabled
@@ -195,6 +210,17 @@ namespace ClientInspector.Tests
         }
 
         [Fact]
+        public void CnRemovalWatcherWatchesADriverWithOneToken()
+        {
+            Ui.Run(Layout.CN, "CN", ui =>
+            {
+                Scanned(ui, 1);
+                Ui.Control<PKCS11[]>(ui.Token, "_pkcs11s")[0].TokenList.RemoveRange(1, 2);
+                WatchThenRescan(ui, "timer3", 1, 0);
+            });
+        }
+
+        [Fact]
         public void CaPageShowsTheBrowserWhileTheAddressAnswersElseTheWarning()
         {
             HttpListener server = new HttpListener();
@@ -211,7 +237,7 @@ namespace ClientInspector.Tests
                     while (true)
                     {
                         HttpListenerContext context = server.GetContext();
-                        context.Response.Close();
+                        context.Response.Close(new byte[] { 1 }, false);
                     }
                 }
                 catch (Exception)
@@ -225,10 +251,15 @@ namespace ClientInspector.Tests
                 {
                     Scanned(ui, 2);
                     TabControl tabs = Ui.Control<TabControl>(ui.Token, "tabControl1");
-                    tabs.SelectedTab = Ui.Control<TabPage>(ui.Token, "tabCert");
-                    ui.Pump(200);
-                    Assert.True(Ui.Control<WebBrowser>(ui.Token, "webBrowser1").Visible);
-                    Assert.False(Ui.Control<GroupBox>(ui.Token, "groupBox1").Visible);
+                    // Each probe lets its connection go, so entering again finds the page again.
+                    for (int i = 0; i < 3; i++)
+                    {
+                        tabs.SelectedIndex = 0;
+                        tabs.SelectedTab = Ui.Control<TabPage>(ui.Token, "tabCert");
+                        ui.Pump(200);
+                        Assert.True(Ui.Control<WebBrowser>(ui.Token, "webBrowser1").Visible);
+                        Assert.False(Ui.Control<GroupBox>(ui.Token, "groupBox1").Visible);
+                    }
 
                     server.Stop();
                     tabs.SelectedIndex = 0;
