@@ -299,24 +299,28 @@ namespace ClientInspector.Common
         {
             PKCS11 card = new PKCS11(PKCSType.eToken5200, "eToken.dll");
             string clsID = "F6565D26-E8D9-54AC-8B5C-17C2DEF4C30A";
-            Microsoft.Win32.RegistryKey clsKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(string.Format("CLSID\\{{{0}}}", clsID));
-            // Only a class registered under this name is accepted; GetValue returns null when the
-            // default value is absent, and ToString then throws.
-            if (null != clsKey && clsKey.GetValue("").ToString() == "ctbccryptoapi")
+            using (Microsoft.Win32.RegistryKey clsKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(string.Format("CLSID\\{{{0}}}", clsID)))
             {
-                Microsoft.Win32.RegistryKey inKey = clsKey.OpenSubKey("InprocServer32");
-                if (null != inKey)
+                // Only a class registered under this name is accepted; GetValue returns null when the
+                // default value is absent, and ToString then throws.
+                if (null != clsKey && clsKey.GetValue("").ToString() == "ctbccryptoapi")
                 {
-                    string dllPath = inKey.GetValue("").ToString();
-                    if (File.Exists(dllPath))
+                    using (Microsoft.Win32.RegistryKey inKey = clsKey.OpenSubKey("InprocServer32"))
                     {
-                        // eToken.dll is looked for beside the registered in-process server DLL,
-                        // not in the system folder.
-                        card.FilePath = Path.Combine(Path.GetDirectoryName(dllPath), card.FilePath);
-                        if (File.Exists(card.FilePath))
+                        if (null != inKey)
                         {
-                            card.IsInstalled = true;
-                            card.Version = System.Diagnostics.FileVersionInfo.GetVersionInfo(card.FilePath).FileVersion;
+                            string dllPath = inKey.GetValue("").ToString();
+                            if (File.Exists(dllPath))
+                            {
+                                // eToken.dll is looked for beside the registered in-process server DLL,
+                                // not in the system folder.
+                                card.FilePath = Path.Combine(Path.GetDirectoryName(dllPath), card.FilePath);
+                                if (File.Exists(card.FilePath))
+                                {
+                                    card.IsInstalled = true;
+                                    card.Version = System.Diagnostics.FileVersionInfo.GetVersionInfo(card.FilePath).FileVersion;
+                                }
+                            }
                         }
                     }
                 }
