@@ -19,18 +19,20 @@ namespace StartService2
             {
                 try
                 {
-                    ServiceController service = new ServiceController(sName);
-                    if (service.Status == ServiceControllerStatus.Running)
+                    using (ServiceController service = new ServiceController(sName))
                     {
-                        System.Console.WriteLine("Service:{0} is already running.", service.DisplayName);
-                    }
-                    else
-                    {
-                        // Start only sends the start request and returns without waiting, so the
-                        // message below reports a request, not a confirmed Running state. A
-                        // service in StartPending or StopPending reaches this branch too.
-                        service.Start();
-                        System.Console.WriteLine("Service:{0} try to update status to Running...", service.DisplayName);
+                        if (service.Status == ServiceControllerStatus.Running)
+                        {
+                            System.Console.WriteLine("Service:{0} is already running.", service.DisplayName);
+                        }
+                        else
+                        {
+                            // Start only sends the start request and returns without waiting, so the
+                            // message below reports a request, not a confirmed Running state. A
+                            // service in StartPending or StopPending reaches this branch too.
+                            service.Start();
+                            System.Console.WriteLine("Service:{0} try to update status to Running...", service.DisplayName);
+                        }
                     }
                 }
                 catch (Exception ex)

@@ -17,7 +17,7 @@ namespace System.ServiceProcess
         Paused = 7
     }
 
-    public class ServiceController
+    public class ServiceController : IDisposable
     {
         readonly string _file;
 
@@ -47,6 +47,13 @@ namespace System.ServiceProcess
                 throw new InvalidOperationException(string.Format("Cannot start service {0} on computer '.'.", Path.GetFileName(_file)));
             }
             File.WriteAllLines(_file, new[] { lines[0], ServiceControllerStatus.Running.ToString() });
+        }
+
+        /// <summary>
+        /// A service file holds no handle, so there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         string[] Read()
