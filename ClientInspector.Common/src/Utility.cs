@@ -227,8 +227,7 @@ namespace ClientInspector.Common
                             // A blank five-element array lets a slot with no token info still be
                             // listed, with empty serial and manufacturer fields and a null
                             // firmware version.
-                            object[] infos = new object[5];
-                            tokenInfo = infos;
+                            tokenInfo = new object[5];
                         }
 
                         switch (pkcs.Name)

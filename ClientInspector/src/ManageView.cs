@@ -94,7 +94,7 @@ namespace ClientInspector
             int ret = _atl.InitPKCS11(_opendSlot.PKCS11);
             if (ret == 0)
             {
-                int session = 6;
+                int session = (int)(CKC_Flags.CRYPTOKI_F_RW_SESSION | CKC_Flags.CRYPTOKI_F_SERIAL_SESSION);
                 ret = _atl.OpenSession(_opendSlot.ID, session);
                 if (ret == 0)
                 {
@@ -169,8 +169,8 @@ namespace ClientInspector
                     // Node keys carry the row index so they stay unique per container.
                     TreeNode node = _card.Nodes.Add("container" + i, cn, 3, 3);
 
-                    byte[] pubkey = (byte[])data[i, 3];
-                    if (pubkey != null && pubkey.Length > 0)
+                    byte[] cert = (byte[])data[i, 3];
+                    if (cert != null && cert.Length > 0)
                     {
                         node.Nodes.Add("name" + i, data[i, 4] as string, 4, 4);
                     }
@@ -463,7 +463,7 @@ namespace ClientInspector
                         }
                         if (data != null)
                         {
-                            object _certByte = (object)data;
+                            object _certByte = data;
                             int result = _atl.WriteCertificate(ref _certByte);
                             if (result != 0)
                             {
@@ -516,8 +516,8 @@ namespace ClientInspector
             string szAdm = "ADMIN_PIN_PLACEHOLDER";
             string szNormal = "USER_PIN_PLACEHOLDER";
 
-            object objAdm = (object)Encoding.ASCII.GetBytes(szAdm);
-            object objNormal = (object)Encoding.ASCII.GetBytes(szNormal);
+            object objAdm = Encoding.ASCII.GetBytes(szAdm);
+            object objNormal = Encoding.ASCII.GetBytes(szNormal);
 
             string szLabel = "eToken5200";
 
@@ -542,8 +542,8 @@ namespace ClientInspector
             string szAdm = "0000000000000000";
             string szNormal = "0000000000000000";
 
-            object objAdm = (object)Utility.Hex2Bytes( szAdm);
-            object objNormal = (object)Utility.Hex2Bytes(szNormal);
+            object objAdm = Utility.Hex2Bytes( szAdm);
+            object objNormal = Utility.Hex2Bytes(szNormal);
 
             string szLabel = "IC_Card";
 

@@ -84,7 +84,7 @@ namespace ClientInspector
                     HttpWResp.Close();
                     realURL = url;
                 }
-                catch (WebException ex)
+                catch (WebException)
                 {
                     continue;
                 }
@@ -156,9 +156,8 @@ namespace ClientInspector
                     webBrowserError(true);
 
                 }
-                catch (WebException ex)
+                catch (WebException)
                 {
-                    String test = ex.Message;
                     webBrowserError(false);
                 }
             }
@@ -213,7 +212,7 @@ namespace ClientInspector
                             }
                             addPKCSRow(1, pkcs11.Name.ToString(), pkcs11.Version,item);
                         }
-                        catch (Exception e1)
+                        catch (Exception)
                         {
                             if (!string.IsNullOrEmpty(pkcs11.Version))
                             {
@@ -280,8 +279,7 @@ namespace ClientInspector
         {
             DataGridViewRow row = new DataGridViewRow();
             DataGridViewImageCell statusCell = new DataGridViewImageCell();
-            Image image = imageICON.Images[icon];
-            statusCell.Value = image;
+            statusCell.Value = imageICON.Images[icon];
 
             row.Cells.Add(new DataGridViewTextBoxCell { Value = title });
             row.Cells.Add(new DataGridViewTextBoxCell { Value = desc });
@@ -625,7 +623,7 @@ namespace ClientInspector
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
 
         }
@@ -671,7 +669,7 @@ namespace ClientInspector
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -718,7 +716,7 @@ namespace ClientInspector
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
     }

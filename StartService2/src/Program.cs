@@ -8,14 +8,13 @@ namespace StartService2
     {
         static void Main(string[] args)
         {
-            String[] sNames = args;
-            if (sNames.Count() == 0)
+            if (args.Count() == 0)
             {
                 System.Console.WriteLine("StartService2 CopyRight by garveRio.");
                 System.Console.WriteLine("use status: StartService2 <ServiceName1> <ServiceName2> <ServiceName3> ... <ServiceNameN>");
                 return;
             }
-            foreach (var sName in sNames)
+            foreach (var sName in args)
             {
                 try
                 {
