@@ -48,12 +48,12 @@ namespace ClientInspector.Common
         /// <summary>
         /// Hardware version and label default to empty because the token scan never supplies them.
         /// </summary>
-        public Token(int id, string reader, string sn, string manafacturer, string firmware, string hardware = "", string label = "")
+        public Token(int id, string reader, string sn, string manufacturer, string firmware, string hardware = "", string label = "")
         {
             ID = id;
             Reader = reader;
             SN = sn;
-            ManufacturerID = manafacturer;
+            ManufacturerID = manufacturer;
             FirmwareVersion = firmware;
             HardwareVersion = hardware;
             Label = label;

@@ -32,7 +32,7 @@ namespace ClientInspector
         }
 
         string eTokenPath;
-        Slot _opendSlot;
+        Slot _openedSlot;
 
         TreeNode _card;
         /// <summary>
@@ -83,7 +83,7 @@ namespace ClientInspector
                 return;
             }
             string reader = cboReader.SelectedItem.ToString();
-            _opendSlot = _readers[reader];
+            _openedSlot = _readers[reader];
 
             // A library left loaded by a cancelled or failed connect is freed before it is replaced.
             if (_atl != null)
@@ -91,11 +91,11 @@ namespace ClientInspector
                 _atl.FreePKCS11();
             }
             _atl = new AX2P11Class();
-            int ret = _atl.InitPKCS11(_opendSlot.PKCS11);
+            int ret = _atl.InitPKCS11(_openedSlot.PKCS11);
             if (ret == 0)
             {
                 int session = (int)(CKC_Flags.CRYPTOKI_F_RW_SESSION | CKC_Flags.CRYPTOKI_F_SERIAL_SESSION);
-                ret = _atl.OpenSession(_opendSlot.ID, session);
+                ret = _atl.OpenSession(_openedSlot.ID, session);
                 if (ret == 0)
                 {
                     LoginDialog login = new LoginDialog();
@@ -109,7 +109,7 @@ namespace ClientInspector
                             // run before checkPassword, whose switch to the PIN tab would
                             // otherwise be overwritten.
                             connect(true);
-                            checkFunction(_opendSlot.Type);
+                            checkFunction(_openedSlot.Type);
                             showCert();
                             checkPassword(_oldPIN);
                             break;
@@ -385,7 +385,7 @@ namespace ClientInspector
                 _atl.FreePKCS11();
                 _atl = null;
                 // -1 marks that no slot is open.
-                _opendSlot.ID = -1;
+                _openedSlot.ID = -1;
             }
             connect(false);
             treeCert.Nodes.Clear();
@@ -499,7 +499,7 @@ namespace ClientInspector
         private void btnInit_Click(object sender, EventArgs e)
         {
             // Types other than IC_Card and eToken5200 do nothing.
-            switch (_opendSlot.Type)
+            switch (_openedSlot.Type)
             {
                 case PKCSType.IC_Card: initICCard(); break;
 

@@ -22,7 +22,7 @@ namespace ClientInspector
         /// </summary>
         PKCS11[] _pkcs11s;
         TreeNode _card;
-        CultureInfo cultrue = CultureManager.ApplicationUICulture;
+        CultureInfo culture = CultureManager.ApplicationUICulture;
 
         /// <summary>
         /// Holds the one open driver session for the selected row. connect frees it before opening
